@@ -8,7 +8,8 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class CarsViewPresenter : MonoBehaviour
 {
-    private const string StoreUrl = "market://details?id=com.traffic.racer";
+    private const string RateUrl = "market://details?id=com.traffic.racer";
+    private const string ShareUrl = "https://play.google.com/store/apps/details?id=com.traffic.racer";
     //看完广告得到的金币
     private const int FreeCoins = 200;
     private static readonly UnityEngine.Color[] colors = { UnityEngine.Color.white, UnityEngine.Color.red, UnityEngine.Color.blue };
@@ -54,10 +55,10 @@ public class CarsViewPresenter : MonoBehaviour
                 }
                 break;
             case CarsViewEvent.Rate:
-                Application.OpenURL(StoreUrl);
+                Application.OpenURL(RateUrl);
                 break;
             case CarsViewEvent.Share:
-                Application.OpenURL("https://play.google.com/store/apps/details?id=com.traffic.racer");
+                Application.OpenURL(ShareUrl);
                 break;
             case CarsViewEvent.FreeCoins:
                 Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = OnAdResult });
