@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using PreviewLabs;
 
 /// <summary>
 /// 游戏管理：一局比赛的输入、计分、结束和关卡
@@ -34,7 +33,7 @@ public class GameMgr : Single<GameMgr>
     public GameMgr()
     {
         for (int i = 0; i < levels.Length; i++)
-            levels[i].Star = PlayerPrefs.GetInt("Star" + i);
+            levels[i].Star = PreviewLabs.PlayerPrefs.GetInt("Star" + i);
         UpdateLock();
         currentLevel = levels[0];
     }
@@ -120,7 +119,7 @@ public class GameMgr : Single<GameMgr>
         if (star > currentLevel.Star)
         {
             currentLevel.Star = star;
-            PlayerPrefs.SetInt("Star" + (currentLevel.Index - 1), star);
+            PreviewLabs.PlayerPrefs.SetInt("Star" + (currentLevel.Index - 1), star);
             UpdateLock();
         }
         CarManager.Instance.coins += coins;

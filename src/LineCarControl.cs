@@ -177,8 +177,8 @@ public class LineCarControl : MonoBehaviour
                 speed = 7.77778f; //28千米每小时
             }
             //车辆转弯移动  ,  漂移
-            transform.Translate(Vector3.forward * Time.deltaTime * speed * Mathf.Acos((6.28f * (bodyRotationY * steer / 360))));
-            transform.Translate(Vector3.right * Time.deltaTime * speed * Mathf.Asin((6.28f * (bodyRotationY * steer / 360))));
+            transform.Translate(Vector3.forward * Time.deltaTime * speed * Mathf.Cos((6.28f * (bodyRotationY * steer / 360))));
+            transform.Translate(Vector3.right * Time.deltaTime * speed * Mathf.Sin((6.28f * (bodyRotationY * steer / 360))));
 
             //车身一起蹲下
             target = Quaternion.Euler(bodyRotationX * f, bodyRotationY * 0.4f * steer, bodyRotationZ * steer);

@@ -34,6 +34,11 @@ public class RunTests : GameTest
         Host.Step("4");
         Assert.Equal(28, Mgr.currentSpeed, 0.01);
         Assert.Equal(1, Player.m_GearNum);
+
+        Host.Step("Horizontal=0");
+        float z = Player.transform.position.z;
+        Host.Step("1");
+        Assert.Equal(28 / 3.6, Player.transform.position.z - z, 0.1);
     }
 
     [Fact]
