@@ -168,7 +168,7 @@ public class LineCarControl : MonoBehaviour
             transform.Translate(Vector3.forward * Time.deltaTime * speed);
         }
         else {
-            if (speed*3.6f >= MaxSpeed)
+            if (CurrentSpeed >= MaxSpeed)
             {
                 speed = MaxSpeed*0.27778f;
             }
@@ -200,10 +200,8 @@ public class LineCarControl : MonoBehaviour
     private void SetPointerAngle()
     {
         Vector3 v1;
-        Vector3 temp = speedPointer.localEulerAngles;
-        v1.x = temp.x;
-        Vector3 temp1 = speedPointer.localEulerAngles;
-        v1.y = temp1.y;
+        v1.x = speedPointer.localEulerAngles.x;
+        v1.y = speedPointer.localEulerAngles.y;
         v1.z = speedPointerAngleZ - CurrentSpeed / MaxSpeed * 180;
         speedPointer.localEulerAngles = v1;
 
