@@ -78,10 +78,10 @@ public class GameMgr : Single<GameMgr>
     public void GameUpdate()
     {
         float v = Input.GetAxis("Vertical");
-        if (Input.GetButton("Jump") && !lineCarControl.useFull && lineCarControl.Fuel > 0)
+        if (Input.GetButton("Jump") && !lineCarControl.useFuel && lineCarControl.Fuel > 0)
         {
-            lineCarControl.useFull = true;
-            lineCarControl.fullAudioSource.Play();
+            lineCarControl.useFuel = true;
+            lineCarControl.fuelAudioSource.Play();
         }
         lineCarControl.Move(Input.GetAxis("Horizontal"), v > 0 ? 1 : 0, v < 0 ? 1 : 0);
         currentSpeed = lineCarControl.CurrentSpeed;

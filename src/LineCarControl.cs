@@ -18,7 +18,7 @@ public class LineCarControl : MonoBehaviour
 
     public Transform speedPointer;
     public Transform gearPointer;
-    public AudioSource fullAudioSource;
+    public AudioSource fuelAudioSource;
     //车辆实时速度
     public float CurrentSpeed { get { return speed*3.6f; } }
     //车辆匀速
@@ -56,7 +56,7 @@ public class LineCarControl : MonoBehaviour
     private float overZ;
 
     [HideInInspector]
-    public bool useFull;
+    public bool useFuel;
 
     //车辆朝向 + 漂移  反 速度
 
@@ -91,12 +91,12 @@ public class LineCarControl : MonoBehaviour
 		lineCarAudio = GetComponent<LineCarAudio>();
         speedPointerAngleZ = speedPointer.localEulerAngles.z;
 
-        fullAudioSource = gameObject.AddComponent<AudioSource>();
+        fuelAudioSource = gameObject.AddComponent<AudioSource>();
     }
 
     void Start()
     {
-        fullAudioSource.clip = ResManager.Instance.LoadPrefab(SoundManager.Instance.ResDir + "/dq") as AudioClip;
+        fuelAudioSource.clip = ResManager.Instance.LoadPrefab(SoundManager.Instance.ResDir + "/dq") as AudioClip;
         Body.transform.localPosition = Vector3.zero;
     }
 
@@ -115,15 +115,15 @@ public class LineCarControl : MonoBehaviour
         }
 
         //使用道具
-        if (useFull){
+        if (useFuel){
             speed += Time.deltaTime * 10;
             Fuel -= Time.deltaTime;
             bodyRotationX = -Mathf.Abs(bodyRotationX);
             camerZ = Mathf.Abs(camerZ);
             if (Fuel <= 0)
             {
-                useFull = false;
-                fullAudioSource.Stop();
+                useFuel = false;
+                fuelAudioSource.Stop();
             }
         }
         //油门

@@ -47,10 +47,10 @@ public class RunTests : GameTest
         Run();
         Host.Step("Jump=1");
         Host.Step("2.8");
-        Assert.True(Player.useFull && Player.fullAudioSource.isPlaying);
+        Assert.True(Player.useFuel && Player.fuelAudioSource.isPlaying);
         Assert.Equal(Player.MaxSpeed, Mgr.currentSpeed, 0.01);
         Host.Step("0.5");
-        Assert.False(Player.useFull || Player.fullAudioSource.isPlaying);
+        Assert.False(Player.useFuel || Player.fuelAudioSource.isPlaying);
     }
 
     [Fact]
