@@ -6,7 +6,7 @@ public class SpawnCar : MonoBehaviour
     private float timer;
     private float restime;
     private bool can = true;
-    private int[] strs = new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 17, 18, 19 };
+    private int[] carAINumbers = new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 17, 18, 19 };
 
     List<GameObject> aiList = new List<GameObject>();
 
@@ -22,8 +22,8 @@ public class SpawnCar : MonoBehaviour
         {
             if (PoolManager.Instance.carAIactive.Count < 15)
             {
-                int r = UnityEngine.Random.Range(0, strs.Length);
-                GameObject go = PoolManager.Instance.GetObject("CarAI" + strs[r], true);
+                int r = UnityEngine.Random.Range(0, carAINumbers.Length);
+                GameObject go = PoolManager.Instance.GetObject("CarAI" + carAINumbers[r], true);
                 go.transform.position = transform.position;
                 go.transform.rotation = transform.rotation;
                 go.SendMessage("BeforeGetObject", SendMessageOptions.DontRequireReceiver);
