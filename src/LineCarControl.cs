@@ -70,7 +70,7 @@ public class LineCarControl : MonoBehaviour
 
     public float camerZ;
 
-    private float f;
+    private float pedalFactor;
 
     private Quaternion target;
     private Quaternion target2;
@@ -154,8 +154,8 @@ public class LineCarControl : MonoBehaviour
             camerZ = Mathf.Abs(camerZ);
         }
 
-        f = accel + brake;
-        f = Mathf.Clamp(f,0,1);
+        pedalFactor = accel + brake;
+        pedalFactor = Mathf.Clamp(pedalFactor,0,1);
 
         //车辆正向移动 ,游戏结束
         if (GameMgr.Instance.over) {
@@ -181,7 +181,7 @@ public class LineCarControl : MonoBehaviour
             transform.Translate(Vector3.right * Time.deltaTime * speed * Mathf.Sin((6.28f * (bodyRotationY * steer / 360))));
 
             //车身一起蹲下
-            target = Quaternion.Euler(bodyRotationX * f, bodyRotationY * 0.4f * steer, bodyRotationZ * steer);
+            target = Quaternion.Euler(bodyRotationX * pedalFactor, bodyRotationY * 0.4f * steer, bodyRotationZ * steer);
             Body.rotation = Quaternion.Lerp(Body.rotation,target,Time.deltaTime * bodyRotationSpeed);
 
             Vector3 d;
