@@ -12,7 +12,7 @@ public class CarsViewPresenter : MonoBehaviour
     private const string ShareUrl = "https://play.google.com/store/apps/details?id=com.traffic.racer";
     //看完广告得到的金币
     private const int FreeCoins = 200;
-    private static readonly UnityEngine.Color[] colors = { UnityEngine.Color.white, UnityEngine.Color.red, UnityEngine.Color.blue };
+    private static readonly Color[] colors = { Color.white, Color.red, Color.blue };
 
     private CarsView view;
     private int colorIndex;
